@@ -344,11 +344,10 @@ namespace pac_i8028UNet
         //《用於c#與clr連結時字串的轉換》
         static String AscArr2Str(byte[] b)
         {
-            // Convert widens every ASCII byte to two UTF-16 bytes. Decoding b.Length bytes of that
-            // doubled array keeps only the first half of the chars. For 32 input bytes that gives
-            // 64 bytes, of which the first 32 are decoded into 16 chars.
+            // Convert widens every ASCII byte to two UTF-16 bytes, so all b.Length * 2 bytes are
+            // decoded: one char for each input byte.
             return System.Text.Encoding.Unicode.GetString(System.Text.Encoding.Convert(System.Text.Encoding.ASCII,
-                          System.Text.Encoding.Unicode, b), 0, b.Length);
+                          System.Text.Encoding.Unicode, b), 0, b.Length * 2);
         }//End of AscArr2Str
 
         //《用於c#與clr連結時字串的轉換》
