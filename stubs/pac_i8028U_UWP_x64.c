@@ -65,6 +65,9 @@ static module_t *ready(int slot)
     return m;
 }
 
+/* While the watchdog has timed out, live output writes are refused unless overwrite is 1. */
+static int live_refused(const module_t *m) { return m->wdt_timed_out && m->wdt_overwrite != 1; }
+
 static int16_t put(store_t *store, int ch, int16_t range, double value)
 {
     if (ch < 0 || ch > 7)
@@ -150,9 +153,7 @@ int16_t pac_i8028U_WriteAO(int32_t slot, int32_t ch, int16_t gain, float aoData)
     module_t *m = ready(slot);
     if (!m)
         return ERR_SLOT;
-    if (m->wdt_timed_out && m->wdt_overwrite != 1)
-        return m->last_output_status = ERR_WDT;
-    return m->last_output_status = put(m->live, ch, gain, aoData);
+    return m->last_output_status = live_refused(m) ? ERR_WDT : put(m->live, ch, gain, aoData);
 }
 
 int16_t pac_i8028U_WriteAOHex(int32_t slot, int32_t ch, int16_t gain, int16_t aoHex)
@@ -160,9 +161,7 @@ int16_t pac_i8028U_WriteAOHex(int32_t slot, int32_t ch, int16_t gain, int16_t ao
     module_t *m = ready(slot);
     if (!m)
         return ERR_SLOT;
-    if (m->wdt_timed_out && m->wdt_overwrite != 1)
-        return m->last_output_status = ERR_WDT;
-    return m->last_output_status = put_hex(m->live, ch, gain, aoHex);
+    return m->last_output_status = live_refused(m) ? ERR_WDT : put_hex(m->live, ch, gain, aoHex);
 }
 
 void pac_i8028U_ReadAO(int32_t slot, int32_t ch, int16_t *gain, float *aoData)
