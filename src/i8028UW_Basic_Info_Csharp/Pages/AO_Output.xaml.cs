@@ -82,8 +82,11 @@ namespace i8028UW_Basic_Info_Csharp.Pages
                 case "O6_btn": ch_no = 6; break;
                 case "O7_btn": ch_no = 7; break;
             }
-            // float.Parse throws on empty or non-numeric text.
-            pac8028U.WriteAO(slot, ch_no, (short)range_cbx[ch_no].SelectedIndex, float.Parse(data_txt[ch_no].Text));
+            // Empty or non-numeric text writes nothing.
+            float value;
+            if (!float.TryParse(data_txt[ch_no].Text, out value))
+                return;
+            pac8028U.WriteAO(slot, ch_no, (short)range_cbx[ch_no].SelectedIndex, value);
         }
     }
 }

@@ -43,8 +43,11 @@ namespace i8028UW_Basic_Info_Csharp.Pages
                 case "O6_btn": index = 6; break;
                 case "O7_btn": index = 7; break;
             }
-            // The combo index is the range code; float.Parse throws on empty or non-numeric text.
-            pac8028U.WritePowerOn_AO(slot, index, (short)range_cbx[index].SelectedIndex, float.Parse(data_txt[index].Text));
+            // The combo index is the range code; empty or non-numeric text writes nothing.
+            float value;
+            if (!float.TryParse(data_txt[index].Text, out value))
+                return;
+            pac8028U.WritePowerOn_AO(slot, index, (short)range_cbx[index].SelectedIndex, value);
         }
 
         private void PowerOn_btn_Click(object sender, RoutedEventArgs e)

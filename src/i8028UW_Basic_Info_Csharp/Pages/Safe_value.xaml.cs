@@ -62,8 +62,10 @@ namespace i8028UW_Basic_Info_Csharp.Pages
             // The combo index is passed as the range code, so item order must match the module's
             // range codes; with nothing selected it is -1.
             short range = (short)range_cbx[index].SelectedIndex;
-            // Throws on empty or non-numeric text, and nothing is written.
-            float value = float.Parse(data_txt[index].Text);
+            // Empty or non-numeric text writes nothing.
+            float value;
+            if (!float.TryParse(data_txt[index].Text, out value))
+                return;
 
             pac_i8028UNet.pac8028U.WriteSafe_AO(slot, index, range, value);
         }
@@ -82,9 +84,11 @@ namespace i8028UW_Basic_Info_Csharp.Pages
             else
                 _over_chk = 0;
 
-            // The timeout must parse as 0 to 65535; empty or out-of-range text throws before the
-            // call.
-            pac8028U.SetModuleWDTConfig(slot, _WDT_chk, UInt16.Parse(Timeout_txt.Text), _over_chk);
+            // The timeout must parse as 0 to 65535; empty or out-of-range text sets nothing.
+            UInt16 timeout;
+            if (!UInt16.TryParse(Timeout_txt.Text, out timeout))
+                return;
+            pac8028U.SetModuleWDTConfig(slot, _WDT_chk, timeout, _over_chk);
         }
     }
 }
