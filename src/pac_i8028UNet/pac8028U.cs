@@ -11,7 +11,7 @@ namespace pac_i8028UNet
         /// name, so renaming the library means changing every attribute and not just the lib
         /// constant below.
         /// </summary>
-        private class LANNOTRA
+        private class NativeMethods
         {
             //DLL Real Import
             //I16 WINAPI ---->  short
@@ -162,7 +162,7 @@ namespace pac_i8028UNet
             [System.Runtime.InteropServices.DllImport("pac_i8028U_UWP_x64.dll")]
             //pac_i8028U_ReadAO_GainOffset
             public static extern void pac_i8028U_ReadAO_GainOffset(int slot, int ch, short gain, ref ushort gVal, ref short oVal);
-        }//End of class LANNOTRA
+        }//End of class NativeMethods
 
         //Define
         private const string lib = "pac_i8028U_UWP_x64.dll";
@@ -170,13 +170,13 @@ namespace pac_i8028UNet
         //pac_i8028U_GetLibVersion
         public static short LibVersion()
         {
-            return LANNOTRA.pac_i8028U_GetLibVersion();
+            return NativeMethods.pac_i8028U_GetLibVersion();
         }
 
         //pac_i8028U_GetFirmwareVersion
         public static short FirmwareVersion(int slot, ref short firmware)
         {
-            return LANNOTRA.pac_i8028U_GetFirmwareVersion(slot, ref firmware);
+            return NativeMethods.pac_i8028U_GetFirmwareVersion(slot, ref firmware);
         }
 
         //pac_i8028U_GetLibDate
@@ -186,7 +186,7 @@ namespace pac_i8028UNet
             // end up as NUL characters in the returned string.
             byte[] b=new byte[32];
 
-            LANNOTRA.pac_i8028U_GetLibDate(b);
+            NativeMethods.pac_i8028U_GetLibDate(b);
             // Bytes are treated as ASCII. Each byte becomes one UTF-16 char, so the result is
             // always 32 characters long, padding included.
             return AscArr2Str(b);
@@ -197,26 +197,26 @@ namespace pac_i8028UNet
         {
             // Must succeed for a slot before the other calls for that slot are used. MainPage
             // checks for 0 as success.
-            return LANNOTRA.pac_i8028U_Init(slot);
+            return NativeMethods.pac_i8028U_Init(slot);
         }//End of Init
 
         //pac_i8028U_GetModuleLastOutputStatus
         public static short LastOutputStatus(int slot)
         {
-            return LANNOTRA.pac_i8028U_GetModuleLastOutputStatus(slot);
+            return NativeMethods.pac_i8028U_GetModuleLastOutputStatus(slot);
         }
 
         //pac_i8028U_SetPowerOnEnStatus
         public static short SetPowerOnEnableStatus(int slot, short powerType)
         {
             // powerType is passed through as given, and the result is the native status code.
-            return LANNOTRA.pac_i8028U_SetPowerOnEnStatus(slot, powerType);
+            return NativeMethods.pac_i8028U_SetPowerOnEnStatus(slot, powerType);
         }//End of SetPowerOnEnableStatus
 
         //pac_i8028U_GetPowerOnEnStatus
         public static short GetPowerOnEnableStatus(int slot, ref short powerType)
         {
-            return LANNOTRA.pac_i8028U_GetPowerOnEnStatus(slot, ref powerType);
+            return NativeMethods.pac_i8028U_GetPowerOnEnStatus(slot, ref powerType);
         }//End of GetPowerOnEnableStatus
 
         //pac_i8028U_WritePowerOn_AO
@@ -224,121 +224,121 @@ namespace pac_i8028UNet
         {
             // Only stores the power-on value. It does not change the live output, which is
             // WriteAO's job.
-            return LANNOTRA.pac_i8028U_WritePowerOn_AO(slot, ch, gain, aoData);
+            return NativeMethods.pac_i8028U_WritePowerOn_AO(slot, ch, gain, aoData);
         }//End of WritePowerOn_AO
 
         //pac_i8028U_ReadPowerOn_AO
         public static void ReadPowerOn_AO(int slot, int ch, ref short gain, ref float aoData)
         {
-            LANNOTRA.pac_i8028U_ReadPowerOn_AO(slot, ch, ref gain, ref aoData);
+            NativeMethods.pac_i8028U_ReadPowerOn_AO(slot, ch, ref gain, ref aoData);
         }//End of ReadPowerOn_AO
 
         //pac_i8028U_WriteSafe_AO
         public static short WriteSafe_AO(int slot, int ch, short gain, float aoData)
         {
-            return LANNOTRA.pac_i8028U_WriteSafe_AO(slot, ch, gain, aoData);
+            return NativeMethods.pac_i8028U_WriteSafe_AO(slot, ch, gain, aoData);
         }//End of WriteSafe_AO
 
         //pac_i8028U_ReadSafe_AO
         public static void ReadSafe_AO(int slot, int ch, ref short gain, ref float aoData)
         {
-            LANNOTRA.pac_i8028U_ReadSafe_AO(slot, ch, ref gain, ref aoData);
+            NativeMethods.pac_i8028U_ReadSafe_AO(slot, ch, ref gain, ref aoData);
         }//End of ReadSafe_AO
 
         //pac_i8028U_WritePowerOnHex_AO
         public static short WritePowerOnHex_AO(int slot, int ch, short gain, short hVal)
         {
-            return LANNOTRA.pac_i8028U_WritePowerOnHex_AO(slot, ch, gain, hVal);
+            return NativeMethods.pac_i8028U_WritePowerOnHex_AO(slot, ch, gain, hVal);
         }//End of WritePowerOnHex_AO
 
         //pac_i8028U_ReadPowerOnHex_AO
         public static void ReadPowerOnHex_AO(int slot, int ch, ref short gain, ref short hVal)
         {
-            LANNOTRA.pac_i8028U_ReadPowerOnHex_AO(slot, ch, ref gain, ref hVal);
+            NativeMethods.pac_i8028U_ReadPowerOnHex_AO(slot, ch, ref gain, ref hVal);
         }//End of ReadPowerOnHex_AO
 
         //pac_i8028U_WriteSafeHex_AO
         public static short WriteSafeHex_AO(int slot, int ch, short gain, short fVal)
         {
-            return LANNOTRA.pac_i8028U_WriteSafeHex_AO(slot, ch, gain, fVal);
+            return NativeMethods.pac_i8028U_WriteSafeHex_AO(slot, ch, gain, fVal);
         }//End of WriteSafeHex_AO
 
         //pac_i8028U_ReadSafeHex_AO
         public static void ReadSafeHex_AO(int slot, int ch, ref short gain, ref short fVal)
         {
-            LANNOTRA.pac_i8028U_ReadSafeHex_AO(slot, ch, ref gain, ref fVal);
+            NativeMethods.pac_i8028U_ReadSafeHex_AO(slot, ch, ref gain, ref fVal);
         }//End of ReadSafeHex_AO
 
         //pac_i8028U_SetModuleWDTConfig
         public static short SetModuleWDTConfig(int slot, short enStatus, uint wdtTimeout, int ifWDT_Overwrite)
         {
-            return LANNOTRA.pac_i8028U_SetModuleWDTConfig(slot, enStatus, wdtTimeout, ifWDT_Overwrite);
+            return NativeMethods.pac_i8028U_SetModuleWDTConfig(slot, enStatus, wdtTimeout, ifWDT_Overwrite);
         }
 
         //pac_i8028U_GetModuleWDTConfig
         public static short GetModuleWDTConfig(int slot, ref short enStatus, ref uint wdtTimeout, ref int ifWDT_Overwrite)
         {
-            return LANNOTRA.pac_i8028U_GetModuleWDTConfig(slot, ref enStatus, ref wdtTimeout, ref ifWDT_Overwrite);
+            return NativeMethods.pac_i8028U_GetModuleWDTConfig(slot, ref enStatus, ref wdtTimeout, ref ifWDT_Overwrite);
         }
 
         //pac_i8028U_GetModuleWDTStatus
         public static short IsWDTTimeout(int slot)
         {
-            return LANNOTRA.pac_i8028U_GetModuleWDTStatus(slot);
+            return NativeMethods.pac_i8028U_GetModuleWDTStatus(slot);
         }
 
         //pac_i8028U_RefreshModuleWDT
         public static void RefreshWDT(int slot)
         {
-            LANNOTRA.pac_i8028U_RefreshModuleWDT(slot);
+            NativeMethods.pac_i8028U_RefreshModuleWDT(slot);
         }
 
         //pac_i8028U_ResetModuleWDT
         public static void ResetWDT(int slot)
         {
-            LANNOTRA.pac_i8028U_ResetModuleWDT(slot);
+            NativeMethods.pac_i8028U_ResetModuleWDT(slot);
         }
 
         //pac_i8028U_WriteAO
         public static short WriteAO(int slot, int ch, short gain, float aoData)
         {
-            return LANNOTRA.pac_i8028U_WriteAO(slot, ch, gain, aoData);
+            return NativeMethods.pac_i8028U_WriteAO(slot, ch, gain, aoData);
         }//End of WriteAO
 
         //pac_i8028U_ReadAO
         public static void ReadAO(int slot, int ch, ref short gain, ref float aoData)
         {
-            LANNOTRA.pac_i8028U_ReadAO(slot, ch, ref gain, ref aoData);
+            NativeMethods.pac_i8028U_ReadAO(slot, ch, ref gain, ref aoData);
         }//End of ReadAO
 
         //pac_i8028U_WriteAOHex
         public static short WriteAOHex(int slot, int ch, short gain, short aoHex)
         {
-            return LANNOTRA.pac_i8028U_WriteAOHex(slot, ch, gain, aoHex);
+            return NativeMethods.pac_i8028U_WriteAOHex(slot, ch, gain, aoHex);
         }//End of WriteAOHex
 
         //pac_i8028U_ReadAOHex
         public static void ReadAOHex(int slot, int ch, ref short gain, ref short aoHex)
         {
-            LANNOTRA.pac_i8028U_ReadAOHex(slot, ch, ref gain, ref aoHex);
+            NativeMethods.pac_i8028U_ReadAOHex(slot, ch, ref gain, ref aoHex);
         }//End of ReadAOHex
 
         //pac_i8028U_ReadAO_GainOffset
         public static void ReadGainOffset(int slot, int ch, short gain, ref ushort gVal, ref short oVal)
         {
-            LANNOTRA.pac_i8028U_ReadAO_GainOffset(slot, ch, gain, ref gVal, ref oVal);
+            NativeMethods.pac_i8028U_ReadAO_GainOffset(slot, ch, gain, ref gVal, ref oVal);
         }//End of ReadGainOffset
 
         //pac_i8028U_FRAM_WriteByte 
         public static short FRAM_WriteByte(int slot, int block, int address, byte data)
         {
-            return LANNOTRA.pac_i8028U_FRAM_WriteByte(slot, block, address, data);
+            return NativeMethods.pac_i8028U_FRAM_WriteByte(slot, block, address, data);
         }//End of FRAM_WriteByte
 
         //pac_i8028U_FRAM_ReadByte
         public static short FRAM_ReadByte(int slot, int block, int address, ref byte data)
         {
-            return LANNOTRA.pac_i8028U_FRAM_ReadByte(slot, block, address, ref data);
+            return NativeMethods.pac_i8028U_FRAM_ReadByte(slot, block, address, ref data);
         }//End of FRAM_ReadByte
 
         //《用於c#與clr連結時字串的轉換》
