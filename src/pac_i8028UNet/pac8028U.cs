@@ -258,15 +258,15 @@ namespace pac_i8028UNet
         }//End of ReadPowerOnHex_AO
 
         //pac_i8028U_WriteSafeHex_AO
-        public static short WriteSafeHex_AO(int slot, int ch, short gain, short fVal)
+        public static short WriteSafeHex_AO(int slot, int ch, short gain, short hVal)
         {
-            return NativeMethods.pac_i8028U_WriteSafeHex_AO(slot, ch, gain, fVal);
+            return NativeMethods.pac_i8028U_WriteSafeHex_AO(slot, ch, gain, hVal);
         }//End of WriteSafeHex_AO
 
         //pac_i8028U_ReadSafeHex_AO
-        public static void ReadSafeHex_AO(int slot, int ch, ref short gain, ref short fVal)
+        public static void ReadSafeHex_AO(int slot, int ch, ref short gain, ref short hVal)
         {
-            NativeMethods.pac_i8028U_ReadSafeHex_AO(slot, ch, ref gain, ref fVal);
+            NativeMethods.pac_i8028U_ReadSafeHex_AO(slot, ch, ref gain, ref hVal);
         }//End of ReadSafeHex_AO
 
         //pac_i8028U_SetModuleWDTConfig
