@@ -9,7 +9,7 @@ short range = short.Parse(args[2]);
 float value = float.Parse(args[3]);
 
 Console.WriteLine("Library Version: {0:X4}", pac8028U.LibVersion());
-Console.WriteLine("Library Date: {0}", pac8028U.LibDate().ToString());
+Console.WriteLine("Library Date: {0}", pac8028U.LibDate());
 
 short init = pac8028U.Init(slot);
 short firmware = 0;

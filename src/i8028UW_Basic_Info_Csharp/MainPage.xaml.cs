@@ -18,7 +18,7 @@ namespace i8028UW_Basic_Info_Csharp
             // The version is shown as four hex digits. For example, 0x0105 displays as "0105",
             // which reads as 1.05.
             Library_ver_txt.Text = string.Format("{0:X4}", pac_i8028UNet.pac8028U.LibVersion());
-            Library_date_txt.Text = pac_i8028UNet.pac8028U.LibDate().ToString();
+            Library_date_txt.Text = pac_i8028UNet.pac8028U.LibDate();
         }
 
         //-------------Change select option to test function (fun_cbx,slot_cbx)-------------//
